@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+using System.Windows;
+using BudgetBox.Main;
+using BudgetBox.Mobile.Repository.SQLCE.Tables;
+
+namespace BudgetBox.Mobile.UI.UserControls
+{
+    /// <summary>
+    /// Page that returns the chosen Recurrence through Value.
+    /// </summary>
+    public interface IRecurrencePickerPage
+    {
+        Recurrence Value { get; set; }
+    }
+}

@@ -1,0 +1,94 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Animation;
+using Microsoft.Phone.Controls;
+using Microsoft.Phone.Shell;
+using BudgetBox.Mobile.ViewModel;
+using BudgetBox.Mobile.UI.ViewModels;
+using BudgetBox.Mobile.Repository.SQLCE.Tables;
+using System.Windows.Navigation;
+using BudgetBox.Main;
+
+namespace BudgetBox.Mobile.UI.Views
+{
+    public partial class ChartsView : BaseView
+    {
+        /// <summary>
+        /// The page makes its own view model. Every handler reads it back with an as-cast and does
+        /// nothing if the DataContext is something else.
+        /// </summary>
+        public ChartsView()
+        {
+            InitializeComponent();
+            ChartsViewModel chartsView = new ChartsViewModel();
+            DataContext = chartsView;
+
+
+        }
+
+
+        private void ApplicationBarIconButton_Click(object sender, EventArgs e)
+        {
+            ChartsViewModel chartView = DataContext as ChartsViewModel;
+
+            if (chartView != null)
+            {
+                // Matched by Text, so "Home" must match the button in the XAML.
+                if (((ApplicationBarIconButton)sender).Text == "Home")
+                {
+                    chartView.ShowMainViewCommand.Execute(null);
+                }
+
+            }
+        }
+
+        protected override void OnNavigatedTo(NavigationEventArgs e)
+        {
+            base.OnNavigatedTo(e);
+        }
+
+        private void PreviousMonth_Click(object sender, RoutedEventArgs e)
+        {
+            ChartsViewModel chartView = DataContext as ChartsViewModel;
+
+            if (chartView != null)
+            {
+                chartView.LoadPreviousMonthCommand.Execute(null);
+                
+            }
+        }
+
+        private void NextMonth_Click(object sender, RoutedEventArgs e)
+        {
+            ChartsViewModel chartView = DataContext as ChartsViewModel;
+
+            if (chartView != null)
+            {
+                chartView.LoadNextMonthCommand.Execute(null);
+                
+            }
+        }
+
+        /// <summary>
+        /// Each load of the page starts the chart at the current month.
+        /// </summary>
+        private void BaseView_Loaded(object sender, RoutedEventArgs e)
+        {
+            ChartsViewModel chartView = DataContext as ChartsViewModel;
+
+            if (chartView != null)
+            {
+                chartView.LoadCurrentMonthCommand.Execute(null);
+                
+            }
+
+        }
+
+        private void Chart_Loaded(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+    }
+}
