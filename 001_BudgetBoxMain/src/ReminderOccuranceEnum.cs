@@ -9,6 +9,7 @@ namespace BudgetBox.Main
         Once,
         Daily,
         Weekly,
-        Monthly
+        Monthly,
+        Yearly
     }
 }

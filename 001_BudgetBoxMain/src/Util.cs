@@ -6,8 +6,8 @@ namespace BudgetBox.Main
     {
         public static String GetCurrentMonthString()
         {
-            // Always returns the fixed key "201111", year then month, not today's date.
-            String dateTest = "201111";
+            // This month's key, year then month, e.g. March 2012 gives "201203".
+            String dateTest = DateTime.Now.Year + DateTime.Now.Month.ToString("00");
             return dateTest;
         }        
     }

@@ -91,15 +91,13 @@ namespace BudgetBox.Mobile.Repository.SQLCE.Repository
             if (result != null)
             {
                 result.AccountName = account.AccountName;
-                result.Standard = account.Standard;
 
                 if (account.Standard)
                 {
-                    // Runs after result.Standard was set, so with true here GetStandardAccount may
-                    // return result itself; Standard is set back to true afterwards.
+                    // The old default is cleared first, so exactly one account stays Standard.
                     UpdateStandardAccountToNonStandard();
-                    result.Standard = true;
                 }
+                result.Standard = account.Standard;
 
                 Account standardAccount = GetStandardAccount();
 

@@ -3,6 +3,7 @@ using System.Data.Linq;
 using System.Linq;
 using BudgetBox.Mobile.Repository.SQLCE.Interfaces;
 using BudgetBox.Mobile.Repository.SQLCE.Tables;
+using TransactionType = BudgetBox.Main.Enum.TransactionType;
 
 namespace BudgetBox.Mobile.Repository.SQLCE.Repository
 {
@@ -71,7 +72,7 @@ namespace BudgetBox.Mobile.Repository.SQLCE.Repository
 
             //Decide how to change total amount depending on mode        
             // ADD
-            if (transaction.TransactionType == TransactionType.Expense)
+            if (transaction.TransactionType == (int)TransactionType.Expense)
             {
                 if (mode == 1)
                 {
@@ -87,7 +88,7 @@ namespace BudgetBox.Mobile.Repository.SQLCE.Repository
                 {
                     //Look up original transaction and undo it
                     //Income
-                    if (originalTransaction.TransactionType == TransactionType.Income)
+                    if (originalTransaction.TransactionType == (int)TransactionType.Income)
                     {
                         // The transaction was income and is now an expense, so its old amount
                         // leaves Income and the new amount joins Expense. Example: income 50
@@ -122,7 +123,7 @@ namespace BudgetBox.Mobile.Repository.SQLCE.Repository
                 }
             }
 
-            if (transaction.TransactionType == TransactionType.Income)
+            if (transaction.TransactionType == (int)TransactionType.Income)
             {
                 if (mode == 1)
                 {
@@ -135,7 +136,7 @@ namespace BudgetBox.Mobile.Repository.SQLCE.Repository
                 if (mode == 2)
                 {
                     //Expense
-                    if (originalTransaction.TransactionType == TransactionType.Expense)
+                    if (originalTransaction.TransactionType == (int)TransactionType.Expense)
                     {
                         // Mirror of the income-to-expense case: the old expense amount leaves
                         // Expense and the new amount joins Income.

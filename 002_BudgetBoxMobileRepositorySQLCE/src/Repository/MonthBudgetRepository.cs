@@ -3,6 +3,8 @@ using BudgetBox.Mobile.Repository.SQLCE.Tables;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
+using TransactionType = BudgetBox.Main.Enum.TransactionType;
+using Mode = BudgetBox.Main.Enum.Mode;
 
 namespace BudgetBox.Mobile.Repository.SQLCE.Repository
 {
@@ -51,17 +53,17 @@ namespace BudgetBox.Mobile.Repository.SQLCE.Repository
             MonthBudget mb = _ctx.MonthBudgets.Where(m => m.Month.Equals(transaction.GetMonth().Substring(0, 4) + transaction.GetMonth().Substring(4, 2)) && m.AccountID == transaction.Account.AccountID).FirstOrDefault();
 
             if (transaction.TransactionType == (int)TransactionType.Expense) {
-                if (mode == (int)UpdateMode.NewTransaction) {
+                if (mode == (int)Mode.Add) {
                     mb.Expense = mb.Expense + transaction.Amount; 
                 }
 
-                if (mode == (int)UpdateMode.DeleteTransaction) {
+                if (mode == (int)Mode.Delete) {
                     mb.Expense = mb.Expense - transaction.Amount;
                 }
 
                 // On an update the old amount must come off the totals it was first added to, and
                 // the new amount goes onto this month's expense.
-                if (mode == (int)UpdateMode.UpdateTransaction) {
+                if (mode == (int)Mode.Edit) {
                     // The transaction switched from income to expense, so the old amount leaves
                     // income and the new one joins expense in the same record.
                     if (originalTransactionInfo.TransactionType == (int)TransactionType.Income) {
@@ -93,17 +95,17 @@ namespace BudgetBox.Mobile.Repository.SQLCE.Repository
 
             if (transaction.TransactionType == (int)TransactionType.Income)
             {
-                if (mode == (int)UpdateMode.NewTransaction)
+                if (mode == (int)Mode.Add)
                 {
                     mb.Income = mb.Income + transaction.Amount;
                 }
 
-                if (mode == (int)UpdateMode.DeleteTransaction)
+                if (mode == (int)Mode.Delete)
                 {
                     mb.Income = mb.Income - transaction.Amount;
                 }
 
-                if (mode == (int)UpdateMode.UpdateTransaction)
+                if (mode == (int)Mode.Edit)
                 {
                     // Mirror of the expense branch: an expense turned income leaves expense and
                     // joins income.

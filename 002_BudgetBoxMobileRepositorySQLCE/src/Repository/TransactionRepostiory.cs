@@ -5,6 +5,7 @@ using System.Data.Linq;
 using BudgetBox.Mobile.Repository.SQLCE.Tables;
 using BudgetBox.Mobile.Repository.SQLCE.Interfaces;
 using Microsoft.Phone.Scheduler;
+using Mode = BudgetBox.Main.Enum.Mode;
 
 namespace BudgetBox.Mobile.Repository.SQLCE.Repository
 {
@@ -30,11 +31,11 @@ namespace BudgetBox.Mobile.Repository.SQLCE.Repository
         {
             // The category month budget is resolved before the insert is queued, because the new
             // transaction must be linked to it.
-            CategoryMonthBudget updatedCategoryMonthBudget = _categoryMonthBudgetRepository.UpdateCategoryMonthBudgetWithTransaction(transaction, null, DatabaseActionTypes.Insert);
-            _goalRepository.UpdateGoalWithTransaction(transaction, null, DatabaseActionTypes.Insert);
+            CategoryMonthBudget updatedCategoryMonthBudget = _categoryMonthBudgetRepository.UpdateCategoryMonthBudgetWithTransaction(transaction, null, (int)Mode.Add);
+            _goalRepository.UpdateGoalWithTransaction(transaction, null, (int)Mode.Add);
             transaction.CategoryMonthBudget = updatedCategoryMonthBudget;
             _ctx.Transactions.InsertOnSubmit(transaction);
-            _monthBudgetRepository.UpdateMonthBudgetWithTransaction(transaction, null, DatabaseActionTypes.Insert);
+            _monthBudgetRepository.UpdateMonthBudgetWithTransaction(transaction, null, (int)Mode.Add);
         }
 
         public ObservableCollection<Transaction> GetAllTransactionsForMonth(string month, Account standardAccount)
@@ -61,9 +62,9 @@ namespace BudgetBox.Mobile.Repository.SQLCE.Repository
                  where t.TransactionID == transaction.TransactionID
                  select t).FirstOrDefault();
 
-            _goalRepository.UpdateGoalWithTransaction(transactionToDelete, null, DatabaseActionTypes.Delete);
-            _categoryMonthBudgetRepository.UpdateCategoryMonthBudgetWithTransaction(transactionToDelete, null, DatabaseActionTypes.Delete);
-            _monthBudgetRepository.UpdateMonthBudgetWithTransaction(transactionToDelete, null, DatabaseActionTypes.Delete);
+            _goalRepository.UpdateGoalWithTransaction(transactionToDelete, null, (int)Mode.Delete);
+            _categoryMonthBudgetRepository.UpdateCategoryMonthBudgetWithTransaction(transactionToDelete, null, (int)Mode.Delete);
+            _monthBudgetRepository.UpdateMonthBudgetWithTransaction(transactionToDelete, null, (int)Mode.Delete);
 
             _ctx.Transactions.DeleteOnSubmit(transactionToDelete);
             // Delete commits at once, while Insert and Update leave committing to the caller
@@ -102,11 +103,11 @@ namespace BudgetBox.Mobile.Repository.SQLCE.Repository
             // The category month budget is updated from the incoming transaction together with the
             // original info, so the old amount and category can be backed out before the new
             // values are applied.
-            CategoryMonthBudget updatedCategoryMonthBudget = _categoryMonthBudgetRepository.UpdateCategoryMonthBudgetWithTransaction(transaction, originalTransactionInfo, DatabaseActionTypes.Update);
+            CategoryMonthBudget updatedCategoryMonthBudget = _categoryMonthBudgetRepository.UpdateCategoryMonthBudgetWithTransaction(transaction, originalTransactionInfo, (int)Mode.Edit);
 
             transactionToUpdate.CategoryMonthBudget = updatedCategoryMonthBudget;
-            _goalRepository.UpdateGoalWithTransaction(transaction, originalTransactionInfo, DatabaseActionTypes.Update);
-            _monthBudgetRepository.UpdateMonthBudgetWithTransaction(transaction, originalTransactionInfo, DatabaseActionTypes.Update);
+            _goalRepository.UpdateGoalWithTransaction(transaction, originalTransactionInfo, (int)Mode.Edit);
+            _monthBudgetRepository.UpdateMonthBudgetWithTransaction(transaction, originalTransactionInfo, (int)Mode.Edit);
         }
 
 

@@ -34,13 +34,4 @@ namespace BudgetBox.Mobile.DataSource
             }
         }
     }
-    /// <summary>
-    /// The numbers give the order of day, month and year.
-    /// </summary>
-    public enum DateComponentType
-    {
-        Day = 0, 
-        Month = 1, 
-        Year = 2,
-    }
 }

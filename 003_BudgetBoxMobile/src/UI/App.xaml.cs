@@ -1,9 +1,6 @@
 using System.Diagnostics;
 using System.Resources;
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Ink;
-using System.Windows.Media.Animation;
 using System.Windows.Navigation;
 using Microsoft.Phone.Controls;
 using Microsoft.Phone.Shell;
@@ -13,12 +10,8 @@ using BudgetBox.Mobile.Repository.SQLCE.Repository;
 using BudgetBox.Mobile.Repository.SQLCE.Tables;
 using Microsoft.Phone.Scheduler;
 using System;
-using BudgetBox.Mobile.UI.Scheduler;
-using Microsoft.Phone.Notification;
-using BudgetBox.Resources;
 using System.IO.IsolatedStorage;
 using System.Xml.Serialization;
-using System.Windows.Resources;
 using BudgetBox.Mobile.UI.ViewModels;
 
 
@@ -370,16 +363,14 @@ namespace BudgetBox.Mobile.UI
                 newTransaction.ReminderReference = ID2;
 
                 transactionRepos.Insert(newTransaction);
+                // The next start resumes from the date of the last copy inserted.
+                t.HandledRecurrenceUntilDate = transactionDate;
 
                 // The loop advances by recomputing the remaining whole days from the new date, not
                 // by decrementing i.
                 i = (Int16) (DateTime.Now - transactionDate).TotalDays;
 
             }
-            // Set even when no copy was inserted, so the next start resumes from this moment.
-            // Later copies are therefore spaced from this time of day.
-            t.HandledRecurrenceUntilDate = DateTime.Now;
-
             // Passed as the pre-change values. Only HandledRecurrenceUntilDate changed on t, so
             // these are its current values.
             var originalTransactionInfo = new OriginalTransactionInfo()

@@ -1,8 +1,5 @@
 using System;
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Ink;
-using System.Windows.Media.Animation;
 using BudgetBox.Mobile.Repository.SQLCE.Repository;
 using BudgetBox.Mobile.Repository.SQLCE.Tables;
 

@@ -1,4 +1,3 @@
-using BudgetBox.Mobile.UI.Common;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using System;

@@ -6,7 +6,6 @@ using BudgetBox.Mobile.Repository.SQLCE.Repository;
 using BudgetBox.Mobile.Repository.SQLCE.Tables;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using BudgetBox.Resources;
 
 namespace BudgetBox.Mobile.UI.ViewModels
 {

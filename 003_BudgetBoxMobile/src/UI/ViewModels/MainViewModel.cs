@@ -420,13 +420,12 @@ namespace BudgetBox.Mobile.UI.ViewModels
 
             PercentageFill = Int16.Parse(String.Format("{0:0}", Math.Round(410 * percentage, 0)));
 
-            // Exactly 0.9 matches neither of the first two tests and falls through to DarkGreen,
-            // as does exactly 0.75.
+            // Exactly 0.9 counts as red, as in CategoryMonthBudget; exactly 0.75 stays DarkGreen.
             if (percentage > 0.75m && percentage < 0.9m)
             {
                 PercentageColor = "DarkOrange";
             }
-            else if (percentage > 0.9m)
+            else if (percentage >= 0.9m)
             {
                 PercentageColor = "DarkRed";
             }

@@ -44,15 +44,12 @@ namespace BudgetBox.Mobile.UI.ViewModels
             _reminderRepository = new ReminderRepository();
         }
 
-        /// <summary>
-        /// This overload leaves the reminder repository unset, so any save, update, delete or load
-        /// through an instance built here fails when it reaches a reminder call.
-        /// </summary>
         public NewTransactionViewModel(ITransactionRepository repository, ICategoryMonthBudgetRepository categoryMonthBudgetRepository, IMonthBudgetRepository monthBudgetRepository)
         {
             _repository = repository;
             _categoryMonthBudgetRepository = categoryMonthBudgetRepository;
             _monthBudgetRepository = monthBudgetRepository;
+            _reminderRepository = new ReminderRepository();
         }
         #endregion
 
@@ -271,26 +268,29 @@ namespace BudgetBox.Mobile.UI.ViewModels
         {
             transaction.ReminderReference = Guid.Parse(ReminderExtended.Reminder.Name);
 
-            // The picker's occurrence is stored one RecurrenceInterval step lower: Daily saves
-            // None, Weekly saves Daily, Monthly saves Weekly, Yearly saves Monthly.
+            // Each occurrence is stored as its own RecurrenceInterval, Once as None.
             // LoadTransaction reverses this mapping, so both sides must change together.
             if (ReminderExtended.ReminderOccurance != ReminderOccuranceEnum.None)
             {
-                if (ReminderExtended.ReminderOccurance == ReminderOccuranceEnum.Daily)
+                if (ReminderExtended.ReminderOccurance == ReminderOccuranceEnum.Once)
                 {
                     ReminderExtended.Reminder.RecurrenceType = RecurrenceInterval.None;
                 }
-                if (ReminderExtended.ReminderOccurance == ReminderOccuranceEnum.Monthly)
-                {
-                    ReminderExtended.Reminder.RecurrenceType = RecurrenceInterval.Weekly;
-                }
-                if (ReminderExtended.ReminderOccurance == ReminderOccuranceEnum.Weekly)
+                if (ReminderExtended.ReminderOccurance == ReminderOccuranceEnum.Daily)
                 {
                     ReminderExtended.Reminder.RecurrenceType = RecurrenceInterval.Daily;
                 }
-                if (ReminderExtended.ReminderOccurance == ReminderOccuranceEnum.Yearly)
+                if (ReminderExtended.ReminderOccurance == ReminderOccuranceEnum.Monthly)
                 {
                     ReminderExtended.Reminder.RecurrenceType = RecurrenceInterval.Monthly;
+                }
+                if (ReminderExtended.ReminderOccurance == ReminderOccuranceEnum.Weekly)
+                {
+                    ReminderExtended.Reminder.RecurrenceType = RecurrenceInterval.Weekly;
+                }
+                if (ReminderExtended.ReminderOccurance == ReminderOccuranceEnum.Yearly)
+                {
+                    ReminderExtended.Reminder.RecurrenceType = RecurrenceInterval.Yearly;
                 }
                 // The reminder is saved before the transaction is inserted, so a failing insert
                 // leaves a scheduled reminder with no transaction behind it.
@@ -368,21 +368,25 @@ namespace BudgetBox.Mobile.UI.ViewModels
                         ReminderExtended.Reminder = new Reminder(_loadedTransaction.ReminderReference.ToString());
                         return;
                     }
-                    // Inverse of the save mapping: the stored interval is read back one step
-                    // higher, e.g. a Weekly interval shows as Monthly.
+                    // Inverse of the save mapping: each interval is read back as its own
+                    // occurrence, None as Once.
                     if (ReminderExtended.Reminder.RecurrenceType == RecurrenceInterval.None)
                     {
-                        ReminderExtended.ReminderOccurance = ReminderOccuranceEnum.Daily;
+                        ReminderExtended.ReminderOccurance = ReminderOccuranceEnum.Once;
                     }
                     if (ReminderExtended.Reminder.RecurrenceType == RecurrenceInterval.Daily)
                     {
-                        ReminderExtended.ReminderOccurance = ReminderOccuranceEnum.Weekly;
+                        ReminderExtended.ReminderOccurance = ReminderOccuranceEnum.Daily;
                     }
                     if (ReminderExtended.Reminder.RecurrenceType == RecurrenceInterval.Weekly)
                     {
-                        ReminderExtended.ReminderOccurance = ReminderOccuranceEnum.Monthly;
+                        ReminderExtended.ReminderOccurance = ReminderOccuranceEnum.Weekly;
                     }
                     if (ReminderExtended.Reminder.RecurrenceType == RecurrenceInterval.Monthly)
+                    {
+                        ReminderExtended.ReminderOccurance = ReminderOccuranceEnum.Monthly;
+                    }
+                    if (ReminderExtended.Reminder.RecurrenceType == RecurrenceInterval.Yearly)
                     {
                         ReminderExtended.ReminderOccurance = ReminderOccuranceEnum.Yearly;
                     }
@@ -418,8 +422,7 @@ namespace BudgetBox.Mobile.UI.ViewModels
         }
 
         /// <summary>
-        /// Used when the page opens from a reminder. Unlike the ID overload, a missing reminder
-        /// leaves Reminder null, so a later update throws in Guid.Parse.
+        /// Used when the page opens from a reminder.
         /// </summary>
         private void LoadTransaction(string reminderReference)
         {
@@ -447,21 +450,26 @@ namespace BudgetBox.Mobile.UI.ViewModels
                 if (ReminderExtended.Reminder == null)
                 {
                     ReminderExtended.ReminderOccurance = ReminderOccuranceEnum.None;
+                    ReminderExtended.Reminder = new Reminder(_loadedTransaction.ReminderReference.ToString());
                     return;
                 }
                 if (ReminderExtended.Reminder.RecurrenceType == RecurrenceInterval.None)
                 {
-                    ReminderExtended.ReminderOccurance = ReminderOccuranceEnum.Daily;
+                    ReminderExtended.ReminderOccurance = ReminderOccuranceEnum.Once;
                 }
                 if (ReminderExtended.Reminder.RecurrenceType == RecurrenceInterval.Daily)
                 {
-                    ReminderExtended.ReminderOccurance = ReminderOccuranceEnum.Weekly;
+                    ReminderExtended.ReminderOccurance = ReminderOccuranceEnum.Daily;
                 }
                 if (ReminderExtended.Reminder.RecurrenceType == RecurrenceInterval.Weekly)
                 {
-                    ReminderExtended.ReminderOccurance = ReminderOccuranceEnum.Monthly;
+                    ReminderExtended.ReminderOccurance = ReminderOccuranceEnum.Weekly;
                 }
                 if (ReminderExtended.Reminder.RecurrenceType == RecurrenceInterval.Monthly)
+                {
+                    ReminderExtended.ReminderOccurance = ReminderOccuranceEnum.Monthly;
+                }
+                if (ReminderExtended.Reminder.RecurrenceType == RecurrenceInterval.Yearly)
                 {
                     ReminderExtended.ReminderOccurance = ReminderOccuranceEnum.Yearly;
                 }
@@ -476,21 +484,25 @@ namespace BudgetBox.Mobile.UI.ViewModels
 
             if (ReminderExtended.ReminderOccurance != ReminderOccuranceEnum.None)
             {
-                if (ReminderExtended.ReminderOccurance == ReminderOccuranceEnum.Daily)
+                if (ReminderExtended.ReminderOccurance == ReminderOccuranceEnum.Once)
                 {
                     ReminderExtended.Reminder.RecurrenceType = RecurrenceInterval.None;
                 }
-                if (ReminderExtended.ReminderOccurance == ReminderOccuranceEnum.Weekly)
+                if (ReminderExtended.ReminderOccurance == ReminderOccuranceEnum.Daily)
                 {
                     ReminderExtended.Reminder.RecurrenceType = RecurrenceInterval.Daily;
                 }
-                if (ReminderExtended.ReminderOccurance == ReminderOccuranceEnum.Monthly)
+                if (ReminderExtended.ReminderOccurance == ReminderOccuranceEnum.Weekly)
                 {
                     ReminderExtended.Reminder.RecurrenceType = RecurrenceInterval.Weekly;
                 }
-                if (ReminderExtended.ReminderOccurance == ReminderOccuranceEnum.Yearly)
+                if (ReminderExtended.ReminderOccurance == ReminderOccuranceEnum.Monthly)
                 {
                     ReminderExtended.Reminder.RecurrenceType = RecurrenceInterval.Monthly;
+                }
+                if (ReminderExtended.ReminderOccurance == ReminderOccuranceEnum.Yearly)
+                {
+                    ReminderExtended.Reminder.RecurrenceType = RecurrenceInterval.Yearly;
                 }
                 _reminderRepository.Save(ReminderExtended.Reminder);
             }
