@@ -28,6 +28,7 @@ namespace BudgetBox.Tests
                 Assert.True(goal.Standard);
                 var month = Assert.Single(new MonthBudgetRepository(App.context).GetAllMonthBudgets(personal));
                 Assert.Equal(MonthKey(DateTime.Now), month.Month);
+                Assert.Equal(month.Month, BudgetBox.Main.Util.GetCurrentMonthString());
                 Assert.Same(personal, month.Account);
 
                 var categories = new CategoryRepository(App.context).GetAllCategories();

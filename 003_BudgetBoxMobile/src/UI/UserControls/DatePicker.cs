@@ -2,6 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
+using Microsoft.Phone.Controls.Primitives;
 
 namespace BudgetBox.Mobile.UI.UserControls
 {

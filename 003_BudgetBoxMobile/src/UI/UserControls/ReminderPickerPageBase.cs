@@ -131,27 +131,27 @@ namespace BudgetBox.Mobile.UI.UserControls
             // the last match wins. If none is checked, ReminderOccurance keeps its default.
             if (_page.noneRadioButton.IsChecked.HasValue && _page.noneRadioButton.IsChecked.Value)
             {
-                extReminder.ReminderOccurance = Main.ReminderOccuranceEnum.ShowNone;
+                extReminder.ReminderOccurance = Main.ReminderOccuranceEnum.None;
             }
             
             if (_page.dailyRadioButton.IsChecked.HasValue && _page.dailyRadioButton.IsChecked.Value)
             {
-                extReminder.ReminderOccurance = Main.ReminderOccuranceEnum.ShowDaily;
+                extReminder.ReminderOccurance = Main.ReminderOccuranceEnum.Daily;
             }
             
             if (_page.monthlyRadioButton.IsChecked.HasValue && _page.monthlyRadioButton.IsChecked.Value)
             {
-                extReminder.ReminderOccurance = Main.ReminderOccuranceEnum.ShowMonthly;
+                extReminder.ReminderOccurance = Main.ReminderOccuranceEnum.Monthly;
             }
             
             if (_page.weeklyRadioButton.IsChecked.HasValue && _page.weeklyRadioButton.IsChecked.Value)
             {
-                extReminder.ReminderOccurance = Main.ReminderOccuranceEnum.ShowWeekly;
+                extReminder.ReminderOccurance = Main.ReminderOccuranceEnum.Weekly;
             }
 
             if (_page.onceRadioButton.IsChecked.HasValue && _page.onceRadioButton.IsChecked.Value)
             {
-                extReminder.ReminderOccurance = Main.ReminderOccuranceEnum.ShowOnce;
+                extReminder.ReminderOccurance = Main.ReminderOccuranceEnum.Once;
             }
 
             // Value is replaced with a new object rather than edited, so the caller reads it after

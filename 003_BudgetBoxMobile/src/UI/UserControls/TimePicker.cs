@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Phone.Controls;
+using Microsoft.Phone.Controls.Primitives;
 
 namespace BudgetBox.Mobile.UI.UserControls
 {

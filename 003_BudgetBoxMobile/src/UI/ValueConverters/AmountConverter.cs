@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Data;
-using BudgetBox.Mobile.UI.Classes;
 
 namespace BudgetBox.Mobile.UI.ValueConverters
 {

@@ -1,13 +1,11 @@
 using System;
 using Microsoft.Phone.Controls;
-using BudgetBox.Mobile.UI.Classes;
 using GalaSoft.MvvmLight.Messaging;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using Microsoft.Phone.Shell;
-using BudgetBox.Mobile.UI.Common;
 using BudgetBox.Mobile.UI.ViewModels;
 
 namespace BudgetBox.Mobile.UI.Views

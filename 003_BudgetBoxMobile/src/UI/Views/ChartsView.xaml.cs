@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using Microsoft.Phone.Controls;
 using Microsoft.Phone.Shell;
-using BudgetBox.Mobile.ViewModel;
 using BudgetBox.Mobile.UI.ViewModels;
 using BudgetBox.Mobile.Repository.SQLCE.Tables;
 using System.Windows.Navigation;

@@ -4,7 +4,6 @@ using Microsoft.Phone.Controls;
 using Microsoft.Phone.Shell;
 using BudgetBox.Mobile.UI;
 using BudgetBox.Mobile.UI.ViewModels;
-using BudgetBox.Mobile.UI.ViewModels.Config;
 using BudgetBox.Mobile.Repository.SQLCE.Tables;
 namespace BudgetBox.Mobile.UI.Views
 {

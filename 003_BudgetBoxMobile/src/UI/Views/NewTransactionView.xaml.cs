@@ -198,7 +198,7 @@ namespace BudgetBox.Mobile.UI.Views
 
             tran.Account = Common.GetStandardAccount();
             tran.Amount = ucAmount.Amount;
-            tran.Date = ucDatePicker.Value;
+            tran.Date = ucDatePicker.Value.Value;
             tran.Category = ucCategoryPicker.Value;
 
             NewTransactionViewModel viewModel = DataContext as NewTransactionViewModel;                        

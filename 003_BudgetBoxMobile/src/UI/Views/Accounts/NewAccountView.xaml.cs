@@ -13,7 +13,7 @@ namespace BudgetBox.Mobile.UI.Views
     public partial class NewAccountView : BaseView
     {
         /// <summary>
-        /// Holds an enumMode value cast to short, which decides whether Save inserts or updates.
+        /// Holds a BudgetBox.Main.Enum.Mode value (Add or Edit) cast to short, which decides whether Save inserts or updates.
         /// </summary>
         private short Mode; //1-New,2-Edit
         private int _selectedAccountID;
@@ -43,7 +43,7 @@ namespace BudgetBox.Mobile.UI.Views
                 {
                     // Int32.Parse throws if the ID is not a whole number.
                     _selectedAccountID = Int32.Parse(NavigationContext.QueryString["ID"]);
-                    Mode = (short)enumMode.Edit;
+                    Mode = (short)BudgetBox.Main.Enum.Mode.Edit;
                     PageTitle.Text = "edit account";
 
                     if (newAccountViewModel != null)
@@ -53,7 +53,7 @@ namespace BudgetBox.Mobile.UI.Views
                 {
                     // Zero is passed to LoadAccountCommand as the new-account case.
                     _selectedAccountID = 0;
-                    Mode = (short)enumMode.New;
+                    Mode = (short)BudgetBox.Main.Enum.Mode.Add;
                     PageTitle.Text = "add account ";
 
                     if (newAccountViewModel != null)
@@ -90,10 +90,10 @@ namespace BudgetBox.Mobile.UI.Views
 
                     // Mode is set only on forward navigation, so Save uses whatever mode the last
                     // such visit chose.
-                    if (Mode == (short)enumMode.New)
+                    if (Mode == (short)BudgetBox.Main.Enum.Mode.Add)
                         newAccountViewModel.SaveAccountCommand.Execute(account);
 
-                    if (Mode == (short)enumMode.Edit)
+                    if (Mode == (short)BudgetBox.Main.Enum.Mode.Edit)
                         newAccountViewModel.UpdateAccountCommand.Execute(account);
                     
                 }

@@ -1,4 +1,3 @@
-using AmCharts.Windows.QuickCharts;
 using BudgetBox.Mobile.Repository.SQLCE.Repository;
 using BudgetBox.Mobile.UI.ViewModels.Reports;
 using Microsoft.Phone.Shell;
