@@ -4,11 +4,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Data.Linq.Mapping;
 using System.Data.Linq.Provider;
 using System.Linq;
 using System.Linq.Expressions;
-using System.Reflection;
 using PhoneHost;
 
 namespace System.Data.Linq
