@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using BudgetBox.Main;
 using BudgetBox.Mobile.Repository.SQLCE.Repository;
@@ -46,14 +47,39 @@ namespace BudgetBox.Tests
         }
 
         [Fact]
-        public void EditFromExpenseToIncomeMovesTheAmount()
+        public void EditOfTheTypeMovesTheAmountAlsoToAnotherCategoryAndMonth()
         {
+            DateTime lastMonth = Today.AddMonths(-1);
             Add(30, "Food", Today);
             Transaction second = Add(20, "Food", Today);
 
             Edit(second, page => { page.TransactionType = (int)BudgetBox.Main.Enum.TransactionType.Income; page.Amount = 25; });
-
             AssertTotals(30, 25, "Food", Today);
+
+            Edit(second, page => { page.TransactionType = (int)BudgetBox.Main.Enum.TransactionType.Expense; page.Category = Category("Car"); page.Date = lastMonth; });
+            AssertTotals(30, 0, "Food", Today);
+            AssertTotals(25, 0, "Car", lastMonth);
+
+            Edit(second, page => { page.TransactionType = (int)BudgetBox.Main.Enum.TransactionType.Income; page.Category = Category("Food"); page.Date = Today; });
+            AssertTotals(30, 25, "Food", Today);
+            AssertTotals(0, 0, "Car", lastMonth);
+        }
+
+        [Fact]
+        public void TransactionCountsInItsMonthWhateverThePhonesCalendar()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+            try
+            {
+                Add(30, "Food", Today);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+
+            AssertTotals(30, 0, "Food", Today);
         }
 
         [Fact]
@@ -95,6 +121,17 @@ namespace BudgetBox.Tests
             Assert.Equal(30, Common.GetStandardGoal().Savings);
             Assert.Equal(20, holiday.Savings);
             Assert.Equal(50, Month(Today).Expense);
+        }
+
+        [Fact]
+        public void EditUnderAnotherStandardAccountKeepsTheSavingsInItsGoalList()
+        {
+            Transaction transaction = Add(30, "Food", Today);
+            new NewAccountViewModel().SaveAccountCommand.Execute(new Account { AccountName = "Business", Standard = true });
+
+            Edit(transaction, page => page.Amount = 40);
+
+            Assert.Equal(40, new GoalRepository(App.context).GetAllGoals(Common.GetStandardAccount()).Sum(g => g.Savings));
         }
 
         [Fact]

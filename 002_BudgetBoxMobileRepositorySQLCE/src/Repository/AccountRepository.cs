@@ -101,8 +101,9 @@ namespace BudgetBox.Mobile.Repository.SQLCE.Repository
 
                 Account standardAccount = GetStandardAccount();
 
-                // Clearing the flag on the only default account is undone, keeping one default.
-                if (!account.Standard && standardAccount == null)
+                // Clearing the flag on the only default account is undone, keeping one default. The
+                // query may return this account as still stored, with its flag already cleared.
+                if (!account.Standard && (standardAccount == null || !standardAccount.Standard))
                 {
                     result.Standard = true;
                 }

@@ -91,9 +91,10 @@ namespace BudgetBox.Mobile.Repository.SQLCE.Repository
                     if (originalTransaction.TransactionType == (int)TransactionType.Income)
                     {
                         // The transaction was income and is now an expense, so its old amount
-                        // leaves Income and the new amount joins Expense. Example: income 50
-                        // edited to expense 30 gives Income -50 and Expense +30.
-                        categoryMonthBudget.Income = categoryMonthBudget.Income - originalTransaction.Amount;
+                        // leaves Income of the row it was booked in and the new amount joins
+                        // Expense. Example: income 50 edited to expense 30 gives Income -50 and
+                        // Expense +30.
+                        originalTransaction.CategoryMonthBudget.Income = originalTransaction.CategoryMonthBudget.Income - originalTransaction.Amount;
                         categoryMonthBudget.Expense = categoryMonthBudget.Expense + transaction.Amount;
                     }
                     //Expense
@@ -141,7 +142,7 @@ namespace BudgetBox.Mobile.Repository.SQLCE.Repository
                         // Mirror of the income-to-expense case: the old expense amount leaves
                         // Expense and the new amount joins Income.
                         categoryMonthBudget.Income = categoryMonthBudget.Income + transaction.Amount;
-                        categoryMonthBudget.Expense = categoryMonthBudget.Expense - originalTransaction.Amount;
+                        originalTransaction.CategoryMonthBudget.Expense = originalTransaction.CategoryMonthBudget.Expense - originalTransaction.Amount;
                     }
                     //Income
                     else

@@ -27,7 +27,7 @@ namespace BudgetBox.Mobile.Repository.SQLCE.Repository
             if (goal == null)
             {
                 //when the goal is not existing => insert
-                goal = new Goal { GoalName = transaction.Goal.GoalName, Amount = transaction.Amount };
+                goal = new Goal { GoalName = transaction.Goal.GoalName, Amount = transaction.Amount, Account = transaction.Account };
                 // Insert submits at once, so the new goal is stored before its savings are
                 // adjusted below.
                 Insert(goal);

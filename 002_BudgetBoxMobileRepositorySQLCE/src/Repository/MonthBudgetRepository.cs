@@ -65,9 +65,9 @@ namespace BudgetBox.Mobile.Repository.SQLCE.Repository
                 // the new amount goes onto this month's expense.
                 if (mode == (int)Mode.Edit) {
                     // The transaction switched from income to expense, so the old amount leaves
-                    // income and the new one joins expense in the same record.
+                    // the income of the month it was booked in and the new one joins expense.
                     if (originalTransactionInfo.TransactionType == (int)TransactionType.Income) {
-                        mb.Income = mb.Income - originalTransactionInfo.Amount;
+                        originalTransactionInfo.CategoryMonthBudget.MonthBudget.Income -= originalTransactionInfo.Amount;
                         mb.Expense = mb.Expense + transaction.Amount;
                     }
                     else {
@@ -112,7 +112,7 @@ namespace BudgetBox.Mobile.Repository.SQLCE.Repository
                     if (originalTransactionInfo.TransactionType == (int)TransactionType.Expense)
                     {
                         mb.Income = mb.Income + transaction.Amount;
-                        mb.Expense = mb.Expense - originalTransactionInfo.Amount;
+                        originalTransactionInfo.CategoryMonthBudget.MonthBudget.Expense -= originalTransactionInfo.Amount;
                     }
                     else {
                         if (!mb.Equals(originalTransactionInfo.CategoryMonthBudget.MonthBudget)) {

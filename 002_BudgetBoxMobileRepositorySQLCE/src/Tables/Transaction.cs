@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Data.Linq.Mapping;
 using Microsoft.Phone.Data.Linq.Mapping;
 
@@ -118,8 +119,7 @@ namespace BudgetBox.Mobile.Repository.SQLCE.Tables
         {
             get
             {
-                // The format is fixed to day, month and year so that GetMonth can cut it by
-                // position.
+                // Day, month and year in the phone's own separator and calendar.
                 return Date.ToString("dd/MM/yyyy");
             }
         }
@@ -147,9 +147,8 @@ namespace BudgetBox.Mobile.Repository.SQLCE.Tables
         public string GetMonth()
         {
             // Builds the same year-then-month key that MonthBudget.Month uses, e.g. 05/03/2012
-            // gives "201203". It relies on DateString's fixed dd/MM/yyyy layout, so that format
-            // and these offsets must change together.
-            return DateString.Substring(6, 4) + DateString.Substring(3, 2);
+            // gives "201203", in the Gregorian calendar whatever the phone's culture.
+            return Date.ToString("yyyyMM", CultureInfo.InvariantCulture);
         }
 
         #endregion

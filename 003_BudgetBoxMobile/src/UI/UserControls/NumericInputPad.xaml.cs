@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -9,6 +10,9 @@ namespace BudgetBox.Mobile.UI.UserControls
 {
     public partial class NumericInputPad : UserControl
     {
+        // The pad's text always takes the comma as its decimal separator, whatever the culture.
+        private static readonly NumberFormatInfo CommaDecimal = new NumberFormatInfo { NumberDecimalSeparator = ",", NumberGroupSeparator = "." };
+
         # region Dependency Properties
         // Using a DependencyProperty as the backing store for Amount.  This enables animation, styling, binding, etc...
         public static readonly DependencyProperty AmountProperty =
@@ -121,9 +125,7 @@ namespace BudgetBox.Mobile.UI.UserControls
             if (txtAmount.Text.Length > 1 && !(txtAmount.Text.Contains("0")))
                 txtAmount.Text = txtAmount.Text.TrimStart('0');
 
-            // Parsing uses the current culture, so the comma is a decimal separator only in
-            // cultures that use it.
-            Amount = Convert.ToDecimal(txtAmount.Text);
+            Amount = Convert.ToDecimal(txtAmount.Text, CommaDecimal);
         }
 
         private static void OnAmountPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
@@ -140,7 +142,7 @@ namespace BudgetBox.Mobile.UI.UserControls
         private void OnAmountChanged(Decimal oldValue, Decimal newValue)
         {
             // Called when dependency property value has changed
-            txtAmount.Text = newValue.ToString();
+            txtAmount.Text = newValue.ToString(CommaDecimal);
         }
 
         private static void OnDecimalVisiblePropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)

@@ -67,10 +67,11 @@ namespace BudgetBox.Mobile.UI.Views
             // Deselection also raises SelectionChanged, with AddedItems empty, and is ignored.
             if (e.AddedItems.Count > 0)
             {
-                // The list selection is kept, so tapping the already selected item raises no event
-                // and does not reopen the input.
+                // The list selection is cleared again, so tapping the same item later reopens the
+                // input.
                 _selectedCategoryMonthBudget = ((System.Windows.Controls.ListBox)sender).SelectedItems[0] as CategoryMonthBudget;
                 VisualStateManager.GoToState(this, "CategoryMonthBudgetInputVisible", true);
+                ((System.Windows.Controls.ListBox)sender).SelectedIndex = -1;
             } 
         }
        

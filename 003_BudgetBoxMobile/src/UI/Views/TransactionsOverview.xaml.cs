@@ -103,13 +103,13 @@ namespace BudgetBox.Mobile.UI.Views
         private void lstTransactions_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             ListBox SelectedList = sender as ListBox;
-            // Only the first selected item is used. Its TransactionID is what the edit command
-            // receives.
-            _selectedTransaction = SelectedList.SelectedItems[0] as Transaction;
+            // Only the selected item is used, and a cleared selection does nothing. Its
+            // TransactionID is what the edit command receives.
+            _selectedTransaction = SelectedList.SelectedItem as Transaction;
 
             TransactionsOverviewViewModel trans = DataContext as TransactionsOverviewViewModel;
 
-            if (trans != null)
+            if (trans != null && _selectedTransaction != null)
             {
                 trans.ShowEditTransactionViewCommand.Execute(_selectedTransaction.TransactionID);
             }

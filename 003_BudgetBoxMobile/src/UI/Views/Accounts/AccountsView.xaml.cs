@@ -29,10 +29,11 @@ namespace BudgetBox.Mobile.UI.Views
 
         void lstAccounts_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // Any selection change opens the edit page for the newly selected account.
+            // A selection opens the edit page for the newly selected account; a cleared one does
+            // nothing.
             _selectedAccount = (sender as ListBox).SelectedItem as Account;
             var viewModel = DataContext as AccountsViewModel;
-            if (viewModel != null)
+            if (viewModel != null && _selectedAccount != null)
             {
                 //Show edit account
                 viewModel.ShowEditAccountCommand.Execute(_selectedAccount.AccountID);

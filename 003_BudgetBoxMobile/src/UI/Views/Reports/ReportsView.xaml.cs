@@ -46,8 +46,8 @@ namespace BudgetBox.Mobile.UI.Views
         /// <param name="vm">View model</param>
         private void LoadGrids(ReportsViewModel vm)
         {
-            // Row 0 holds the header and data rows start at 1. Only 30 rows of 30 pixels are
-            // defined, so categories beyond the 29th all stack in the last row.
+            // Row 0 holds the header and data rows start at 1. At least 30 rows of 30 pixels are
+            // defined, and one more for every category beyond the 29th.
             int row = 0;
 
             // Instantiate grid
@@ -55,7 +55,7 @@ namespace BudgetBox.Mobile.UI.Views
             expenseGrid.RowDefinitions.Clear();
             expenseGrid.ColumnDefinitions.Clear();
             expenseGrid.ShowGridLines = false;
-            for (int i = 0; i < 30; i++)
+            for (int i = 0; i < Math.Max(30, vm.ExpenseData.Expenses.Count + 1); i++)
             {
                 expenseGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(30) });
             }

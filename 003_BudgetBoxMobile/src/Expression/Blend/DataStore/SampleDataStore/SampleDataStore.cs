@@ -40,9 +40,9 @@ namespace Expression.Blend.DataStore.SampleDataStore
             {
                 // Collected stores are skipped but stay in the list, so registrar.Count also
                 // counts them.
-                if (dataStoreWeak.IsAlive)
+                DataStore.SampleDataStore.SampleDataStore dataStore = (DataStore.SampleDataStore.SampleDataStore)dataStoreWeak.Target;
+                if (dataStore != null)
                 {
-                    DataStore.SampleDataStore.SampleDataStore dataStore = (DataStore.SampleDataStore.SampleDataStore)dataStoreWeak.Target;
                     dataStore.FirePropertyChanged(property);
                 }
             }
@@ -114,6 +114,7 @@ namespace Expression.Blend.DataStore.SampleDataStore
                    SampleDataStoreGlobalStorage.Singleton.Register(this);
                 }
             }  catch  {
+                SampleDataStoreGlobalStorage.Singleton.Loading = false;
             }
         }        
 
