@@ -54,13 +54,13 @@ namespace BudgetBox.Tests
 
             // UI/ is the app's root on the phone.
             string root = AppContext.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(root, "003_BudgetBoxMobile")))
+            while (!Directory.Exists(Path.Combine(root, "BudgetBox.Mobile")))
             {
                 root = Path.GetDirectoryName(root);
             }
             foreach (string page in Navigations.Select(uri => uri.Split('?')[0]).Distinct())
             {
-                Assert.True(File.Exists(Path.Combine(root, "003_BudgetBoxMobile", "src", "UI") + page), page);
+                Assert.True(File.Exists(Path.Combine(root, "BudgetBox.Mobile", "src", "UI") + page), page);
             }
         }
     }
