@@ -4,6 +4,7 @@ using System.Linq;
 using BudgetBox.Mobile.Repository.SQLCE.Interfaces;
 using BudgetBox.Mobile.Repository.SQLCE.Tables;
 using TransactionType = BudgetBox.Main.Enum.TransactionType;
+using Mode = BudgetBox.Main.Enum.Mode;
 
 namespace BudgetBox.Mobile.Repository.SQLCE.Repository
 {
@@ -46,9 +47,9 @@ namespace BudgetBox.Mobile.Repository.SQLCE.Repository
         }
 
         /// <summary>
-        /// mode selects the change: 1 adds the transaction's amount, 2 replaces originalTransaction
-        /// with it, 3 removes it. Any other value changes no totals but still submits.
-        /// originalTransaction is read only when mode is 2.
+        /// mode selects the change: Mode.Add adds the transaction's amount, Mode.Edit replaces
+        /// originalTransaction with it, Mode.Delete removes it. Any other value changes no totals
+        /// but still submits. originalTransaction is read only for Mode.Edit.
         /// </summary>
         public CategoryMonthBudget UpdateCategoryMonthBudgetWithTransaction(Transaction transaction, OriginalTransactionInfo originalTransaction, int mode)
         {
@@ -74,17 +75,17 @@ namespace BudgetBox.Mobile.Repository.SQLCE.Repository
             // ADD
             if (transaction.TransactionType == (int)TransactionType.Expense)
             {
-                if (mode == 1)
+                if (mode == (int)Mode.Add)
                 {
                     categoryMonthBudget.Expense = categoryMonthBudget.Expense + transaction.Amount;
                 }
                 // DELETE
-                if (mode == 3)
+                if (mode == (int)Mode.Delete)
                 {
                     categoryMonthBudget.Expense = categoryMonthBudget.Expense - transaction.Amount;
                 }
                 //UPDATE
-                if (mode == 2)
+                if (mode == (int)Mode.Edit)
                 {
                     //Look up original transaction and undo it
                     //Income
@@ -126,15 +127,15 @@ namespace BudgetBox.Mobile.Repository.SQLCE.Repository
 
             if (transaction.TransactionType == (int)TransactionType.Income)
             {
-                if (mode == 1)
+                if (mode == (int)Mode.Add)
                 {
                     categoryMonthBudget.Income = categoryMonthBudget.Income + transaction.Amount;
                 }
-                if (mode == 3)
+                if (mode == (int)Mode.Delete)
                 {
                     categoryMonthBudget.Income = categoryMonthBudget.Income - transaction.Amount;
                 }
-                if (mode == 2)
+                if (mode == (int)Mode.Edit)
                 {
                     //Expense
                     if (originalTransaction.TransactionType == (int)TransactionType.Expense)

@@ -4,6 +4,7 @@ using System.Data.Linq;
 using System.Linq;
 using BudgetBox.Mobile.Repository.SQLCE.Interfaces;
 using BudgetBox.Mobile.Repository.SQLCE.Tables;
+using Mode = BudgetBox.Main.Enum.Mode;
 
 namespace BudgetBox.Mobile.Repository.SQLCE.Repository
 {
@@ -17,8 +18,8 @@ namespace BudgetBox.Mobile.Repository.SQLCE.Repository
         }
 
         /// <summary>
-        /// Mode 1 is a new transaction, 2 an edit and 3 a delete. Any other value changes no
-        /// savings but still submits.
+        /// Mode.Add is a new transaction, Mode.Edit an edit and Mode.Delete a delete. Any other
+        /// value changes no savings but still submits.
         /// </summary>
         public void UpdateGoalWithTransaction(Transaction transaction, OriginalTransactionInfo originalTransaction, int mode)
         {
@@ -34,18 +35,18 @@ namespace BudgetBox.Mobile.Repository.SQLCE.Repository
             }
 
             // new transaction
-            if (mode == 1)
+            if (mode == (int)Mode.Add)
             {
                 goal.Savings += transaction.Amount;
             }
             // deleted transaction
-            if (mode == 3)
+            if (mode == (int)Mode.Delete)
             {
                 goal.Savings -= transaction.Amount;
             }
 
             // edited transaction
-            if (mode == 2)
+            if (mode == (int)Mode.Edit)
             {
                 // With a changed goal, the full new amount goes to the new goal and the original
                 // amount is taken back from the old goal. With the same goal, only the difference

@@ -404,8 +404,8 @@ namespace BudgetBox.Mobile.UI.ViewModels
                 Note = String.Empty;
                 Date = System.DateTime.Now;
                 Goal = Common.GetStandardGoal();
-                // 1 is the default type for a new transaction.
-                TransactionType = 1;
+                // A new transaction starts as an expense.
+                TransactionType = (int)BudgetBox.Main.Enum.TransactionType.Expense;
                 // A new GUID name becomes the transaction's ReminderReference on save. The
                 // defaults begin one hour from now and expire one day after that.
                 Reminder reminder = new Reminder(Guid.NewGuid().ToString());

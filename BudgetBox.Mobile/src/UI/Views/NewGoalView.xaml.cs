@@ -19,9 +19,8 @@ namespace BudgetBox.Mobile.UI.Views
             this.DataContext = viewModel;
         }
         /// <summary>
-        /// Mode 1 means adding, so Save runs SaveGoalCommand; Mode 2 means editing, so Save runs
-        /// UpdateGoalCommand. Any other value, including the default 0 before the first navigation,
-        /// makes Save do nothing.
+        /// Mode Add makes Save run SaveGoalCommand; Mode Edit makes Save run UpdateGoalCommand. Any
+        /// other value, including the default 0 before the first navigation, makes Save do nothing.
         /// </summary>
         short Mode;
         int _selectedGoalID = 0;
@@ -38,7 +37,7 @@ namespace BudgetBox.Mobile.UI.Views
                 {
                     // int.Parse throws if the ID value in the query string is not a whole number.
                     _selectedGoalID = int.Parse(this.NavigationContext.QueryString["ID"]);
-                    Mode = 2;
+                    Mode = (short)BudgetBox.Main.Enum.Mode.Edit;
                     this.PageTitle.Text = "edit goal";
                     if (viewModel != null)
                         viewModel.LoadGoalCommand.Execute(_selectedGoalID);
@@ -47,7 +46,7 @@ namespace BudgetBox.Mobile.UI.Views
                 {
                     // Passing 0 to LoadGoalCommand is how a new, empty goal is requested.
                     _selectedGoalID = 0;
-                    Mode = 1;
+                    Mode = (short)BudgetBox.Main.Enum.Mode.Add;
                     this.PageTitle.Text = "add goal ";
                     if (viewModel != null)
                        viewModel.LoadGoalCommand.Execute(_selectedGoalID);
@@ -79,9 +78,9 @@ namespace BudgetBox.Mobile.UI.Views
                 else if (((ApplicationBarIconButton)sender).Text.ToUpper() == "SAVE")
                 {
                     goal = Extract();
-                    if (Mode == 1)
+                    if (Mode == (short)BudgetBox.Main.Enum.Mode.Add)
                         viewModel.SaveGoalCommand.Execute(goal);
-                    if (Mode == 2)
+                    if (Mode == (short)BudgetBox.Main.Enum.Mode.Edit)
                         viewModel.UpdateGoalCommand.Execute(goal);
                 }
                 else if (((ApplicationBarIconButton)sender).Text.ToUpper() == "CANCEL")

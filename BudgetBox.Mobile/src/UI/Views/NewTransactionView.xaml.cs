@@ -18,9 +18,9 @@ namespace BudgetBox.Mobile.UI.Views
     public partial class NewTransactionView : BaseView
     {
         /// <summary>
-        /// 1 selects SaveTransactionCommand on save, 2 selects UpdateTransactionCommand.
+        /// Add selects SaveTransactionCommand on save, Edit selects UpdateTransactionCommand.
         /// </summary>
-        private short Mode; // 1 = New, 2 = Edit
+        private short Mode;
 
         private int? _selectedTransactionID;
 
@@ -58,7 +58,7 @@ namespace BudgetBox.Mobile.UI.Views
 
                     // Buttons[3] is the delete button by its XAML order, so delete is enabled only
                     // when editing.
-                    Mode = 2;
+                    Mode = (short)BudgetBox.Main.Enum.Mode.Edit;
                     ((ApplicationBarIconButton)ApplicationBar.Buttons[3]).IsEnabled = true;
 
                     PageTitle.Text = "edit transaction";
@@ -72,7 +72,7 @@ namespace BudgetBox.Mobile.UI.Views
                 {
                     _reminderReference = NavigationContext.QueryString["ReminderReference"];
 
-                    Mode = 2;
+                    Mode = (short)BudgetBox.Main.Enum.Mode.Edit;
                     ((ApplicationBarIconButton)ApplicationBar.Buttons[3]).IsEnabled = true;
                     PageTitle.Text = "edit transaction";
 
@@ -87,7 +87,7 @@ namespace BudgetBox.Mobile.UI.Views
                     // ID 0.
                     _selectedTransactionID = 0;
 
-                    Mode = 1;
+                    Mode = (short)BudgetBox.Main.Enum.Mode.Add;
                     ((ApplicationBarIconButton)ApplicationBar.Buttons[3]).IsEnabled = false;
 
                     PageTitle.Text = "add transaction";
@@ -118,11 +118,11 @@ namespace BudgetBox.Mobile.UI.Views
                 {
                     tran = Extract();
 
-                    if (Mode == 1)
+                    if (Mode == (short)BudgetBox.Main.Enum.Mode.Add)
                     {
                         viewModel.SaveTransactionCommand.Execute(tran);
                     }
-                    if (Mode == 2)
+                    if (Mode == (short)BudgetBox.Main.Enum.Mode.Edit)
                     {
                         viewModel.UpdateTransactionCommand.Execute(tran);
                     }
@@ -210,14 +210,13 @@ namespace BudgetBox.Mobile.UI.Views
             tran.ReminderReference = Guid.Parse(ucReminderPicker.Value.Reminder.Name);
             
 
-            // 1 is expense, 2 is income.
             if (TransactionTypeSwitch.Content.Equals("Expense"))
             {                
-                tran.TransactionType = 1;
+                tran.TransactionType = (int)BudgetBox.Main.Enum.TransactionType.Expense;
             }
             else
             {
-                tran.TransactionType = 2;
+                tran.TransactionType = (int)BudgetBox.Main.Enum.TransactionType.Income;
             }
 
             tran.Note = txtNote.Text;
