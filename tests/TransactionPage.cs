@@ -39,7 +39,7 @@ namespace BudgetBox.Tests
                 Amount = viewModel.Amount,
                 Date = viewModel.Date,
                 Category = viewModel.Category,
-                CategoryMonthBudget = viewModel.CategoryMonhtBudget,
+                CategoryMonthBudget = viewModel.CategoryMonthBudget,
                 Recurrence = viewModel.Recurrence,
                 Goal = viewModel.Goal,
                 ReminderReference = Guid.Parse(viewModel.ReminderExtended.Reminder.Name),

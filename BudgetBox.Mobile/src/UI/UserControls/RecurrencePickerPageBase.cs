@@ -25,7 +25,7 @@ namespace BudgetBox.Mobile.UI.UserControls
         /// "CANCEL" (case-sensitive); any other label gets no handler. Each call attaches the
         /// handlers again.
         /// </summary>
-        public void InitializeCategoryPickerPage(ListBox listbox)
+        public void InitializeRecurrencePickerPage(ListBox listbox)
         {
             _listbox = listbox;
 
@@ -33,9 +33,9 @@ namespace BudgetBox.Mobile.UI.UserControls
             if (ApplicationBar != null)
             {
                 // Set for buttons in application bar
-                foreach (var AppBarButtons in ApplicationBar.Buttons)
+                foreach (var item in ApplicationBar.Buttons)
                 {
-                    var button = AppBarButtons as IApplicationBarIconButton;
+                    var button = item as IApplicationBarIconButton;
                     if (button != null)
                     {
                         if (button.Text == "DONE")

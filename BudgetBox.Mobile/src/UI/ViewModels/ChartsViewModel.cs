@@ -152,24 +152,24 @@ namespace BudgetBox.Mobile.UI.ViewModels
         /// </summary>
         public void LoadNextMonth()
         {
-            string previousMonthString = string.Empty;
+            string nextMonthString = string.Empty;
             int year = Convert.ToInt32(MonthBudget.Month.Substring(0, 4));
             int month = Convert.ToInt32(MonthBudget.Month.Substring(4, 2));
             if (month == 12)
             {
-                previousMonthString = (year + 1) + "01";
+                nextMonthString = (year + 1) + "01";
             }
             else if ((month + 1) < 10)
             {
-                previousMonthString = year + "0" + (month + 1);
+                nextMonthString = year + "0" + (month + 1);
             }
             else
             {
-                previousMonthString = year + "" + (month + 1);
+                nextMonthString = year + "" + (month + 1);
             }
 
-            MonthBudget = _monthBudgetRepository.GetMonthBudgetForMonthAndAccount(previousMonthString, Common.GetStandardAccount());
-            ObservableCollection<CategoryMonthBudget> categoryMonthBudgetsCollection = new ObservableCollection<CategoryMonthBudget>(_categoryMonthBudgetRepository.GetAllCategoryMonthBudgetsForMonth(previousMonthString, Common.GetStandardAccount()));
+            MonthBudget = _monthBudgetRepository.GetMonthBudgetForMonthAndAccount(nextMonthString, Common.GetStandardAccount());
+            ObservableCollection<CategoryMonthBudget> categoryMonthBudgetsCollection = new ObservableCollection<CategoryMonthBudget>(_categoryMonthBudgetRepository.GetAllCategoryMonthBudgetsForMonth(nextMonthString, Common.GetStandardAccount()));
             ExpensesByCategory.Clear();
             ExpenseByCategory expenseByCategory;
             foreach (CategoryMonthBudget categoryMonthBudget in categoryMonthBudgetsCollection)

@@ -85,7 +85,7 @@ namespace BudgetBox.Mobile.UI.ViewModels
         /// Set on load but never read in this class; the original value the update needs goes
         /// through _originalTransactionInfo.
         /// </summary>
-        public CategoryMonthBudget CategoryMonhtBudget { get; set; }
+        public CategoryMonthBudget CategoryMonthBudget { get; set; }
 
         public Category Category
         {
@@ -347,7 +347,7 @@ namespace BudgetBox.Mobile.UI.ViewModels
                     Account = Common.GetStandardAccount();
                     Amount = _loadedTransaction.Amount;
                     Category = _loadedTransaction.Category;
-                    CategoryMonhtBudget = _loadedTransaction.CategoryMonthBudget;
+                    CategoryMonthBudget = _loadedTransaction.CategoryMonthBudget;
                     Recurrence = _loadedTransaction.Recurrence;
                     Note = _loadedTransaction.Note;
                     Date = _loadedTransaction.Date;
@@ -398,7 +398,7 @@ namespace BudgetBox.Mobile.UI.ViewModels
                 _originalTransactionInfo = null;
                 Account = Common.GetStandardAccount();
                 Amount = 0;
-                CategoryMonhtBudget = null;
+                CategoryMonthBudget = null;
                 Category = Common.GetStandardCategory();
                 Recurrence = Common.GetStandardRecurrence();
                 Note = String.Empty;
@@ -437,7 +437,7 @@ namespace BudgetBox.Mobile.UI.ViewModels
                 Account = Common.GetStandardAccount();
                 Amount = _loadedTransaction.Amount;
                 Category = _loadedTransaction.Category;
-                CategoryMonhtBudget = _loadedTransaction.CategoryMonthBudget;
+                CategoryMonthBudget = _loadedTransaction.CategoryMonthBudget;
                 Recurrence = _loadedTransaction.Recurrence;
                 Note = _loadedTransaction.Note;
                 Date = _loadedTransaction.Date;

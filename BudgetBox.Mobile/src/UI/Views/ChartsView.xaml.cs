@@ -20,8 +20,8 @@ namespace BudgetBox.Mobile.UI.Views
         public ChartsView()
         {
             InitializeComponent();
-            ChartsViewModel chartsView = new ChartsViewModel();
-            DataContext = chartsView;
+            ChartsViewModel viewModel = new ChartsViewModel();
+            DataContext = viewModel;
 
 
         }
@@ -29,14 +29,14 @@ namespace BudgetBox.Mobile.UI.Views
 
         private void ApplicationBarIconButton_Click(object sender, EventArgs e)
         {
-            ChartsViewModel chartView = DataContext as ChartsViewModel;
+            ChartsViewModel viewModel = DataContext as ChartsViewModel;
 
-            if (chartView != null)
+            if (viewModel != null)
             {
                 // Matched by Text, so "Home" must match the button in the XAML.
                 if (((ApplicationBarIconButton)sender).Text == "Home")
                 {
-                    chartView.ShowMainViewCommand.Execute(null);
+                    viewModel.ShowMainViewCommand.Execute(null);
                 }
 
             }
@@ -49,22 +49,22 @@ namespace BudgetBox.Mobile.UI.Views
 
         private void PreviousMonth_Click(object sender, RoutedEventArgs e)
         {
-            ChartsViewModel chartView = DataContext as ChartsViewModel;
+            ChartsViewModel viewModel = DataContext as ChartsViewModel;
 
-            if (chartView != null)
+            if (viewModel != null)
             {
-                chartView.LoadPreviousMonthCommand.Execute(null);
+                viewModel.LoadPreviousMonthCommand.Execute(null);
                 
             }
         }
 
         private void NextMonth_Click(object sender, RoutedEventArgs e)
         {
-            ChartsViewModel chartView = DataContext as ChartsViewModel;
+            ChartsViewModel viewModel = DataContext as ChartsViewModel;
 
-            if (chartView != null)
+            if (viewModel != null)
             {
-                chartView.LoadNextMonthCommand.Execute(null);
+                viewModel.LoadNextMonthCommand.Execute(null);
                 
             }
         }
@@ -74,11 +74,11 @@ namespace BudgetBox.Mobile.UI.Views
         /// </summary>
         private void BaseView_Loaded(object sender, RoutedEventArgs e)
         {
-            ChartsViewModel chartView = DataContext as ChartsViewModel;
+            ChartsViewModel viewModel = DataContext as ChartsViewModel;
 
-            if (chartView != null)
+            if (viewModel != null)
             {
-                chartView.LoadCurrentMonthCommand.Execute(null);
+                viewModel.LoadCurrentMonthCommand.Execute(null);
                 
             }
 

@@ -20,8 +20,8 @@ namespace BudgetBox.Mobile.UI.Views
         public GoalsView()
         {
             InitializeComponent();
-            GoalsViewModel GoalsViewModel = new GoalsViewModel();
-            this.DataContext = GoalsViewModel;
+            GoalsViewModel goalsViewModel = new GoalsViewModel();
+            this.DataContext = goalsViewModel;
 
             this.lstGoals.SelectionChanged += new SelectionChangedEventHandler(lstGoals_SelectionChanged);
         }

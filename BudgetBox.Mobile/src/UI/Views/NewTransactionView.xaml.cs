@@ -202,7 +202,7 @@ namespace BudgetBox.Mobile.UI.Views
             tran.Category = ucCategoryPicker.Value;
 
             NewTransactionViewModel viewModel = DataContext as NewTransactionViewModel;                        
-            tran.CategoryMonthBudget = viewModel.CategoryMonhtBudget;
+            tran.CategoryMonthBudget = viewModel.CategoryMonthBudget;
 
             tran.Recurrence = ucRecurrencePicker.Value;
             tran.Goal = ucGoalPicker.Value;

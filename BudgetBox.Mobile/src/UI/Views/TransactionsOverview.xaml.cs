@@ -42,36 +42,36 @@ namespace BudgetBox.Mobile.UI.Views
         /// </summary>
         private void BasePhoneApplicationPage_Loaded(object sender, RoutedEventArgs e)
         {
-            TransactionsOverviewViewModel transView = DataContext as TransactionsOverviewViewModel;
+            TransactionsOverviewViewModel viewModel = DataContext as TransactionsOverviewViewModel;
 
-            if (transView != null)
+            if (viewModel != null)
             {
-                transView.LoadCurrentMonthCommand.Execute(null);
-                transView.GetAllTransactionsCommand.Execute(null);
+                viewModel.LoadCurrentMonthCommand.Execute(null);
+                viewModel.GetAllTransactionsCommand.Execute(null);
                 
             }
         }
 
         private void PreviousMonth_Click(object sender, RoutedEventArgs e)
         {
-            TransactionsOverviewViewModel transView = DataContext as TransactionsOverviewViewModel;
+            TransactionsOverviewViewModel viewModel = DataContext as TransactionsOverviewViewModel;
 
-            if (transView != null)
+            if (viewModel != null)
             {
-                transView.LoadPreviousMonthCommand.Execute(null);
-                transView.GetAllTransactionsCommand.Execute(null);
+                viewModel.LoadPreviousMonthCommand.Execute(null);
+                viewModel.GetAllTransactionsCommand.Execute(null);
 
             }
         }
 
         private void NextMonth_Click(object sender, RoutedEventArgs e)
         {
-            TransactionsOverviewViewModel transView = DataContext as TransactionsOverviewViewModel;
+            TransactionsOverviewViewModel viewModel = DataContext as TransactionsOverviewViewModel;
 
-            if (transView != null)
+            if (viewModel != null)
             {
-                transView.LoadNextMonthCommand.Execute(null);
-                transView.GetAllTransactionsCommand.Execute(null);
+                viewModel.LoadNextMonthCommand.Execute(null);
+                viewModel.GetAllTransactionsCommand.Execute(null);
 
             }
         }
@@ -82,20 +82,20 @@ namespace BudgetBox.Mobile.UI.Views
         /// </summary>
         private void ApplicationBarIconButton_Click(object sender, EventArgs e)
         {
-            TransactionsOverviewViewModel trans = DataContext as TransactionsOverviewViewModel;
+            TransactionsOverviewViewModel viewModel = DataContext as TransactionsOverviewViewModel;
 
 
 
-            if (trans != null)
+            if (viewModel != null)
             {
                 if (((ApplicationBarIconButton)sender).Text == "Home")
                 {
-                    trans.ShowMainMenuCommand.Execute(null);
+                    viewModel.ShowMainMenuCommand.Execute(null);
                 }
 
                 if (((ApplicationBarIconButton)sender).Text == "Add")
                 {
-                    trans.ShowAddTransactionViewCommand.Execute(null);
+                    viewModel.ShowAddTransactionViewCommand.Execute(null);
                 }
             }
         }
@@ -107,11 +107,11 @@ namespace BudgetBox.Mobile.UI.Views
             // TransactionID is what the edit command receives.
             _selectedTransaction = SelectedList.SelectedItem as Transaction;
 
-            TransactionsOverviewViewModel trans = DataContext as TransactionsOverviewViewModel;
+            TransactionsOverviewViewModel viewModel = DataContext as TransactionsOverviewViewModel;
 
-            if (trans != null && _selectedTransaction != null)
+            if (viewModel != null && _selectedTransaction != null)
             {
-                trans.ShowEditTransactionViewCommand.Execute(_selectedTransaction.TransactionID);
+                viewModel.ShowEditTransactionViewCommand.Execute(_selectedTransaction.TransactionID);
             }
 
         }

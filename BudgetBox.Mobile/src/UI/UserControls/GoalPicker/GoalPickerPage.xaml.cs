@@ -13,7 +13,7 @@ namespace BudgetBox.Mobile.UI.UserControls
             InitializeComponent();
             this.Loaded += new RoutedEventHandler(GoalPickerPage_Loaded);
 
-            InitializeCategoryPickerPage(lstGoals);
+            InitializeGoalPickerPage(lstGoals);
         }
 
         void GoalPickerPage_Loaded(object sender, RoutedEventArgs e)

@@ -15,7 +15,7 @@ namespace BudgetBox.Mobile.UI.UserControls
 			Loaded += new RoutedEventHandler(RecurrencePickerPage_Loaded);
 			// Hands the list to the base page before Loaded, which later fills it and selects the
 			// current value.
-			this.InitializeCategoryPickerPage(this.lstRecurrences);
+			this.InitializeRecurrencePickerPage(this.lstRecurrences);
 		}
 
 		void RecurrencePickerPage_Loaded(object sender, RoutedEventArgs e)
