@@ -7,8 +7,7 @@ namespace BudgetBox.Main
         public static String GetCurrentMonthString()
         {
             // This month's key, year then month, e.g. March 2012 gives "201203".
-            String dateTest = DateTime.Now.Year + DateTime.Now.Month.ToString("00");
-            return dateTest;
+            return DateTime.Now.Year + DateTime.Now.Month.ToString("00");
         }        
     }
 }

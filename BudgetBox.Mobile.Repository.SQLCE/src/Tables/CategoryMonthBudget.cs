@@ -127,11 +127,9 @@ namespace BudgetBox.Mobile.Repository.SQLCE.Tables
                 // A negative or zero budget gives an empty string rather than a ratio.
                 if (Budget > 0)
                 {
-                    decimal newBudget = decimal.Parse(Budget.ToString());
-                    decimal newExpense = decimal.Parse(Expense.ToString());
                     // "C" formats with the current culture's currency, so the symbol and
                     // separators follow the phone's settings.
-                    return newExpense.ToString("C") + "/" + newBudget.ToString("C");
+                    return Expense.ToString("C") + "/" + Budget.ToString("C");
                 }
                 else
                     return "";

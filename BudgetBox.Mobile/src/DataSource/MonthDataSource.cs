@@ -24,7 +24,7 @@ namespace BudgetBox.Mobile.DataSource
         {
             var items = LogicalItems;
 
-            for (int month = 0x1; month <= 12; month++)
+            for (int month = 1; month <= 12; month++)
             {
                 // Clamps the day to the month's length, so 31 January becomes 28 February in 2011
                 // and 29 February in 2012.

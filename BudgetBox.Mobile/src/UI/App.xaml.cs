@@ -359,8 +359,7 @@ namespace BudgetBox.Mobile.UI
                 // Copies get the standard recurrence and their own new Guid as ReminderReference.
                 newTransaction.Recurrence = repos.GetStandardRecurrence();
                 newTransaction.Date = transactionDate;
-                Guid ID2 = Guid.NewGuid();
-                newTransaction.ReminderReference = ID2;
+                newTransaction.ReminderReference = Guid.NewGuid();
 
                 transactionRepos.Insert(newTransaction);
                 // The next start resumes from the date of the last copy inserted.

@@ -418,7 +418,7 @@ namespace BudgetBox.Mobile.UI.ViewModels
 
             Percentage = String.Format("{0:0.##}", Math.Round(percentage * 100, 2)) + " %";
 
-            PercentageFill = Int16.Parse(String.Format("{0:0}", Math.Round(410 * percentage, 0)));
+            PercentageFill = (short)Math.Round(410 * percentage, 0);
 
             // Exactly 0.9 counts as red, as in CategoryMonthBudget; exactly 0.75 stays DarkGreen.
             if (percentage > 0.75m && percentage < 0.9m)

@@ -46,8 +46,8 @@ namespace BudgetBox.Mobile.UI.UserControls
                 // their previous values.
                 if (reminder.ReminderOccurance != ReminderOccuranceEnum.None)
                 {
-                    Title = reminder.Reminder.Title; ;
-                    Description = reminder.Reminder.Content;   ;
+                    Title = reminder.Reminder.Title;
+                    Description = reminder.Reminder.Content;
                     BeginDate = reminder.Reminder.BeginTime;
                     EndDate = reminder.Reminder.ExpirationTime;
 

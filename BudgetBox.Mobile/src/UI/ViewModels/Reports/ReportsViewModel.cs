@@ -79,9 +79,7 @@ namespace BudgetBox.Mobile.UI.ViewModels.Reports
             Account account = Common.GetStandardAccount();
 
             expenseData.MonthBudget = new MonthBudgetRepository(App.context).GetMonthBudgetForMonthAndAccount(MonthBudget.Month, account);
-            // The "as" cast gives null if the repository returns anything other than a List, and
-            // the loop would then throw.
-            var expenses = new CategoryMonthBudgetRepository(App.context).GetAllCategoryMonthBudgetsForMonth(MonthBudget.Month, account) as List<CategoryMonthBudget>;
+            var expenses = new CategoryMonthBudgetRepository(App.context).GetAllCategoryMonthBudgetsForMonth(MonthBudget.Month, account);
             CategoryExpense categoryExpense;
             foreach (var expense in expenses)
             {
