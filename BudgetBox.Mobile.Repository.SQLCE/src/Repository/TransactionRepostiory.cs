@@ -27,7 +27,7 @@ namespace BudgetBox.Mobile.Repository.SQLCE.Repository
             _monthBudgetRepository = new MonthBudgetRepository(_ctx);
             _goalRepository = new GoalRepository(_ctx);
         }
-        public void Insert(BudgetBox.Mobile.Repository.SQLCE.Tables.Transaction transaction)
+        public void Insert(Transaction transaction)
         {
             // The category month budget is resolved before the insert is queued, because the new
             // transaction must be linked to it.
@@ -55,7 +55,7 @@ namespace BudgetBox.Mobile.Repository.SQLCE.Repository
         /// Goal, category and month totals are reversed from the stored row before it is removed,
         /// since after DeleteOnSubmit and SubmitChanges the row no longer exists to read from.
         /// </summary>
-        public void Delete(BudgetBox.Mobile.Repository.SQLCE.Tables.Transaction transaction)
+        public void Delete(Transaction transaction)
         {
             var transactionToDelete =
                 (from t in _ctx.Transactions
@@ -82,7 +82,7 @@ namespace BudgetBox.Mobile.Repository.SQLCE.Repository
             return transaction;
         }
 
-        public void Update(BudgetBox.Mobile.Repository.SQLCE.Tables.Transaction transaction, OriginalTransactionInfo originalTransactionInfo)
+        public void Update(Transaction transaction, OriginalTransactionInfo originalTransactionInfo)
         {
             // The stored row is loaded and its fields are copied one by one, so the changes go
             // onto the entity the context already tracks.

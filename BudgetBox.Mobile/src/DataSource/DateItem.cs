@@ -110,11 +110,11 @@ namespace BudgetBox.Mobile.DataSource
             // hash.
             switch (componentType)
             {
-                case DataSource.DateComponentType.Day:
+                case DateComponentType.Day:
                     return this.Value.Day.GetHashCode();
-                case DataSource.DateComponentType.Month:
+                case DateComponentType.Month:
                     return this.Value.Month.GetHashCode();
-                case DataSource.DateComponentType.Year:
+                case DateComponentType.Year:
                     return this.Value.Year.GetHashCode();
                 default:
                     return base.GetHashCode();
@@ -137,11 +137,11 @@ namespace BudgetBox.Mobile.DataSource
             {
 
                 // Only the day number is compared, so day items for 5 March and 5 April are equal.
-                case DataSource.DateComponentType.Day:
+                case DateComponentType.Day:
                     return this.Value.Day == item.Value.Day;
-                case DataSource.DateComponentType.Month:
+                case DateComponentType.Month:
                     return this.Value.Month == item.Value.Month;
-                case DataSource.DateComponentType.Year:
+                case DateComponentType.Year:
                     return this.Value.Year == item.Value.Year;
                 default:
                     return false;

@@ -86,7 +86,7 @@ namespace BudgetBox.Mobile.UI
                 // The only account created here and the only one with Standard set.
                 // HandleRecurrences reads recurring transactions through
                 // Common.GetStandardAccount().
-                BudgetBox.Mobile.Repository.SQLCE.Tables.Account standardAccount = new BudgetBox.Mobile.Repository.SQLCE.Tables.Account()
+                Account standardAccount = new Account()
                 {
                     AccountName = "Personal",
                     Standard = true
@@ -105,7 +105,7 @@ namespace BudgetBox.Mobile.UI
 
                 #region Default Categories
                 var categoryRepos = new CategoryRepository(context);
-                BudgetBox.Mobile.Repository.SQLCE.Tables.Category categoryCar = new BudgetBox.Mobile.Repository.SQLCE.Tables.Category()
+                Category categoryCar = new Category()
                 {
                     CategoryName = "Car",
                     Standard = false
@@ -113,7 +113,7 @@ namespace BudgetBox.Mobile.UI
 
                 categoryRepos.Insert(categoryCar);
 
-                BudgetBox.Mobile.Repository.SQLCE.Tables.Category categoryClothing = new BudgetBox.Mobile.Repository.SQLCE.Tables.Category()
+                Category categoryClothing = new Category()
                 {
                     CategoryName = "Clothing",
                     Standard = false
@@ -121,7 +121,7 @@ namespace BudgetBox.Mobile.UI
 
                 categoryRepos.Insert(categoryClothing);
 
-                BudgetBox.Mobile.Repository.SQLCE.Tables.Category categoryEntertainment = new BudgetBox.Mobile.Repository.SQLCE.Tables.Category()
+                Category categoryEntertainment = new Category()
                 {
                     CategoryName = "Entertainment",
                     Standard = false
@@ -129,7 +129,7 @@ namespace BudgetBox.Mobile.UI
 
                 categoryRepos.Insert(categoryEntertainment);
 
-                BudgetBox.Mobile.Repository.SQLCE.Tables.Category categoryFood = new BudgetBox.Mobile.Repository.SQLCE.Tables.Category()
+                Category categoryFood = new Category()
                 {
                     CategoryName = "Food",
                     Standard = false
@@ -137,7 +137,7 @@ namespace BudgetBox.Mobile.UI
 
                 categoryRepos.Insert(categoryFood);
 
-                BudgetBox.Mobile.Repository.SQLCE.Tables.Category categoryGifts = new BudgetBox.Mobile.Repository.SQLCE.Tables.Category()
+                Category categoryGifts = new Category()
                 {
                     CategoryName = "Gifts",
                     Standard = false
@@ -145,7 +145,7 @@ namespace BudgetBox.Mobile.UI
 
                 categoryRepos.Insert(categoryGifts);
 
-                BudgetBox.Mobile.Repository.SQLCE.Tables.Category categoryHealthCare = new BudgetBox.Mobile.Repository.SQLCE.Tables.Category()
+                Category categoryHealthCare = new Category()
                 {
                     CategoryName = "Health Care",
                     Standard = false
@@ -153,7 +153,7 @@ namespace BudgetBox.Mobile.UI
 
                 categoryRepos.Insert(categoryHealthCare);
 
-                BudgetBox.Mobile.Repository.SQLCE.Tables.Category categoryHoliday = new BudgetBox.Mobile.Repository.SQLCE.Tables.Category()
+                Category categoryHoliday = new Category()
                 {
                     CategoryName = "Holiday",
                     Standard = false
@@ -161,7 +161,7 @@ namespace BudgetBox.Mobile.UI
 
                 categoryRepos.Insert(categoryHoliday);
 
-                BudgetBox.Mobile.Repository.SQLCE.Tables.Category categoryInsurance = new BudgetBox.Mobile.Repository.SQLCE.Tables.Category()
+                Category categoryInsurance = new Category()
                 {
                     CategoryName = "Insurace",
                     Standard = false
@@ -169,7 +169,7 @@ namespace BudgetBox.Mobile.UI
 
                 categoryRepos.Insert(categoryInsurance);
 
-                BudgetBox.Mobile.Repository.SQLCE.Tables.Category categoryLoan = new BudgetBox.Mobile.Repository.SQLCE.Tables.Category()
+                Category categoryLoan = new Category()
                 {
                     CategoryName = "Loan",
                     Standard = false
@@ -177,7 +177,7 @@ namespace BudgetBox.Mobile.UI
 
                 categoryRepos.Insert(categoryLoan);
 
-                BudgetBox.Mobile.Repository.SQLCE.Tables.Category categoryMisc = new BudgetBox.Mobile.Repository.SQLCE.Tables.Category()
+                Category categoryMisc = new Category()
                 {
                     CategoryName = "Misc",
                     Standard = false
@@ -185,7 +185,7 @@ namespace BudgetBox.Mobile.UI
 
                 categoryRepos.Insert(categoryMisc);
 
-                BudgetBox.Mobile.Repository.SQLCE.Tables.Category categoryPersonal = new BudgetBox.Mobile.Repository.SQLCE.Tables.Category()
+                Category categoryPersonal = new Category()
                 {
                     CategoryName = "Personal",
                     Standard = false
@@ -193,7 +193,7 @@ namespace BudgetBox.Mobile.UI
 
                 categoryRepos.Insert(categoryPersonal);
 
-                BudgetBox.Mobile.Repository.SQLCE.Tables.Category categoryPet = new BudgetBox.Mobile.Repository.SQLCE.Tables.Category()
+                Category categoryPet = new Category()
                 {
                     CategoryName = "Pet",
                     Standard = false
@@ -201,7 +201,7 @@ namespace BudgetBox.Mobile.UI
 
                 categoryRepos.Insert(categoryPet);
 
-                BudgetBox.Mobile.Repository.SQLCE.Tables.Category categoryRestaurant = new BudgetBox.Mobile.Repository.SQLCE.Tables.Category()
+                Category categoryRestaurant = new Category()
                 {
                     CategoryName = "Restaurant",
                     Standard = false
@@ -209,7 +209,7 @@ namespace BudgetBox.Mobile.UI
 
                 categoryRepos.Insert(categoryRestaurant);
 
-                BudgetBox.Mobile.Repository.SQLCE.Tables.Category categorySports = new BudgetBox.Mobile.Repository.SQLCE.Tables.Category()
+                Category categorySports = new Category()
                 {
                     CategoryName = "Sports",
                     Standard = false
@@ -217,7 +217,7 @@ namespace BudgetBox.Mobile.UI
 
                 categoryRepos.Insert(categorySports);
 
-                BudgetBox.Mobile.Repository.SQLCE.Tables.Category categoryTelecom = new BudgetBox.Mobile.Repository.SQLCE.Tables.Category()
+                Category categoryTelecom = new Category()
                 {
                     CategoryName = "Telecom",
                     Standard = false
@@ -225,7 +225,7 @@ namespace BudgetBox.Mobile.UI
 
                 categoryRepos.Insert(categoryTelecom);
 
-                BudgetBox.Mobile.Repository.SQLCE.Tables.Category categoryUtilities = new BudgetBox.Mobile.Repository.SQLCE.Tables.Category()
+                Category categoryUtilities = new Category()
                 {
                     CategoryName = "Utilities",
                     Standard = false
@@ -234,7 +234,7 @@ namespace BudgetBox.Mobile.UI
                 categoryRepos.Insert(categoryUtilities);
 
                 // Varia is the only default category with Standard set to true.
-                BudgetBox.Mobile.Repository.SQLCE.Tables.Category categoryVaria = new BudgetBox.Mobile.Repository.SQLCE.Tables.Category()
+                Category categoryVaria = new Category()
                 {
                     CategoryName = "Varia",
                     Standard = true
@@ -250,7 +250,7 @@ namespace BudgetBox.Mobile.UI
                 // The recurrence names must match the strings InsertRecurrenceTransactions
                 // compares against: DAILY, WEEKLY and MONTHLY. The comparison ignores case. None
                 // matches none of them, and it is the only recurrence with Standard set.
-                BudgetBox.Mobile.Repository.SQLCE.Tables.Recurrence recurrenceNone = new BudgetBox.Mobile.Repository.SQLCE.Tables.Recurrence()
+                Recurrence recurrenceNone = new Recurrence()
                 {
                     RecurrenceName = "None",
                     Standard = true
@@ -258,7 +258,7 @@ namespace BudgetBox.Mobile.UI
 
                 recurrenceRepos.Insert(recurrenceNone);
 
-                BudgetBox.Mobile.Repository.SQLCE.Tables.Recurrence recurrenceDaily = new BudgetBox.Mobile.Repository.SQLCE.Tables.Recurrence()
+                Recurrence recurrenceDaily = new Recurrence()
                 {
                     RecurrenceName = "Daily",
                     Standard = false
@@ -266,7 +266,7 @@ namespace BudgetBox.Mobile.UI
 
                 recurrenceRepos.Insert(recurrenceDaily);
 
-                BudgetBox.Mobile.Repository.SQLCE.Tables.Recurrence recurrenceWeekly = new BudgetBox.Mobile.Repository.SQLCE.Tables.Recurrence()
+                Recurrence recurrenceWeekly = new Recurrence()
                 {
                     RecurrenceName = "Weekly",
                     Standard = false
@@ -274,7 +274,7 @@ namespace BudgetBox.Mobile.UI
 
                 recurrenceRepos.Insert(recurrenceWeekly);
 
-                BudgetBox.Mobile.Repository.SQLCE.Tables.Recurrence recurrenceMonthly = new BudgetBox.Mobile.Repository.SQLCE.Tables.Recurrence()
+                Recurrence recurrenceMonthly = new Recurrence()
                 {
                     RecurrenceName = "Monthly",
                     Standard = false
@@ -320,7 +320,7 @@ namespace BudgetBox.Mobile.UI
 
         }
 
-        private void InsertRecurrenceTransactions(BudgetBox.Mobile.Repository.SQLCE.Tables.Transaction t, DateTime transactionDate)
+        private void InsertRecurrenceTransactions(Transaction t, DateTime transactionDate)
         {
             var repos = new RecurrenceRepository(context);
             var transactionRepos = new TransactionRepostiory(context);

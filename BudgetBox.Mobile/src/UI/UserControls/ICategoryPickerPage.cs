@@ -1,6 +1,7 @@
 using System.Windows.Controls;
 using System.Windows;
 using BudgetBox.Main;
+using BudgetBox.Mobile.Repository.SQLCE.Tables;
 
 namespace BudgetBox.Mobile.UI.UserControls
 {
@@ -9,6 +10,6 @@ namespace BudgetBox.Mobile.UI.UserControls
     /// </summary>
     interface ICategoryPickerPage
     {
-        global::BudgetBox.Mobile.Repository.SQLCE.Tables.Category Value { get; set; }
+        Category Value { get; set; }
     }
 }

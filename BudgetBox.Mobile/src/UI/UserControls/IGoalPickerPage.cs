@@ -1,5 +1,6 @@
 using System.Windows.Controls;
 using System.Windows;
+using BudgetBox.Mobile.Repository.SQLCE.Tables;
 
 namespace BudgetBox.Mobile.UI.UserControls
 {
@@ -8,6 +9,6 @@ namespace BudgetBox.Mobile.UI.UserControls
     /// </summary>
     interface IGoalPickerPage
     {
-        global::BudgetBox.Mobile.Repository.SQLCE.Tables.Goal Value { get; set; }
+        Goal Value { get; set; }
     }
 }
