@@ -47,10 +47,9 @@ namespace BudgetBox.Mobile.Repository.SQLCE.Repository
 
         public void UpdateMonthBudgetWithTransaction(Transaction transaction, OriginalTransactionInfo originalTransactionInfo, int mode) 
         {
-            // The month key is the first six characters of GetMonth, so "201403xx" matches the
-            // record "201403". A missing record leaves mb null and the next access throws, so the
-            // month must exist first, as GetMonthBudgetForMonthAndAccount ensures.
-            MonthBudget mb = _ctx.MonthBudgets.Where(m => m.Month.Equals(transaction.GetMonth().Substring(0, 4) + transaction.GetMonth().Substring(4, 2)) && m.AccountID == transaction.Account.AccountID).FirstOrDefault();
+            // A missing record leaves mb null and the next access throws, so the month must exist
+            // first, as GetMonthBudgetForMonthAndAccount ensures.
+            MonthBudget mb = _ctx.MonthBudgets.Where(m => m.Month.Equals(transaction.GetMonth()) && m.AccountID == transaction.Account.AccountID).FirstOrDefault();
 
             if (transaction.TransactionType == (int)TransactionType.Expense) {
                 if (mode == (int)Mode.Add) {
