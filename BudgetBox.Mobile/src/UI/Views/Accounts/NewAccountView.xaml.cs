@@ -15,7 +15,7 @@ namespace BudgetBox.Mobile.UI.Views
         /// <summary>
         /// Holds a BudgetBox.Main.Enum.Mode value (Add or Edit) cast to short, which decides whether Save inserts or updates.
         /// </summary>
-        private short Mode; //1-New,2-Edit
+        private short Mode;
         private int _selectedAccountID;
 
         public NewAccountView()
